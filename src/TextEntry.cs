@@ -1,0 +1,11 @@
+namespace ServiceManagerApp
+{
+    /// <summary>
+    /// Holds one localized string keyed by its index.
+    /// </summary>
+    class TextEntry
+    {
+        public string strIndex = "";
+        public string strText = "";
+    }
+}
