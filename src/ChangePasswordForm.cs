@@ -276,8 +276,9 @@ namespace ServiceManagerApp
 
             SecurityManager.PasswordStrength passwordStrength = SecurityManager.CheckPasswordStrength(textNewPwd.Text);
             CommonLib.Control.NVRUtil.OutputDebugString(5, this, string.Format("[ServiceManager] CheckPasswordStrength() return [{0}]", passwordStrength));
-            // Anything weaker than Good is refused, and the operator is shown the guide lines.
-            if (passwordStrength < SecurityManager.PasswordStrength.Good)
+            // Anything short of HighSecurity, which passes every check, is refused, and the
+            // operator is shown the guide lines.
+            if (passwordStrength < SecurityManager.PasswordStrength.HighSecurity)
             {
                 MessageBox.Show(SystemControl.GetText(StringID.TXT_PASSWORD_GUIDE_TITLE)
                     + "\n\n- " + SystemControl.GetText(StringID.TXT_PASSWORD_GUIDE_LINE1)

@@ -1092,7 +1092,7 @@ namespace ServiceManagerApp
             root_element.SetAttribute("subcommand", (Int32)CommonLib.DEF_NETWORK.REQ_OBJECTTYPE.SUB_OBJECT_CLIENT_INFO);
 
             root_element.BeginNode("CLIENT_INFO");
-            root_element.SetAttribute("cline_oid", this.clientOID);
+            root_element.SetAttribute("client_oid", this.clientOID);
             NVRUtil.OutputDebugString(String.Format("[ServiceManagerApp] make request  command[UPDATE_OBJECT] subcommand[CLIENT_INFO]"));
 
             return root_element;
