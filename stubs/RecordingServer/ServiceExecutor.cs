@@ -11,7 +11,8 @@ namespace RecordingServer
 {
     public static class ServiceExecutor
     {
-        public static readonly string[] ServiceNames = { "RSWatchDogService", "RSMasterService", "RSStorageService", "RSRecordService" };
+        /// <summary>Started in this order: the Watchdog last, since the program waits for it alone.</summary>
+        public static readonly string[] ServiceNames = { "RSMasterService", "RSStorageService", "RSRecordService", "RSWatchDogService" };
         private const string WatchdogName = "RSWatchDogService";
         private const string MasterName = "RSMasterService";
 
