@@ -895,7 +895,7 @@ namespace ServiceManagerApp
                                             , nic1.strMACAddress                // macAddress1
                                             , nic1.strIPAddress                 // ipAddress1 
                                             , nic2.strMACAddress                // macAddress2
-                                            , nic2.strMACAddress                // ipAddress2
+                                            , nic2.strIPAddress                 // ipAddress2
                                             , (int)udNetworkSystemPort.Value    //  masterControlPort
                                             );
                 m_SysCtrl.ApplyNetworkSetting(networkConfigurator);                
