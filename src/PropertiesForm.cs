@@ -1703,7 +1703,9 @@ namespace ServiceManagerApp
         {
             try
             {
-                string basePath = Path.GetFullPath(string.IsNullOrEmpty(m_szDownloadPath) ? "." : m_szDownloadPath);
+                // Twice: mapping backslashes, Mono gives "Download\" as ".../Download\/" the first time and as
+                // ".../Download/" the second, the form a file's full path below takes.
+                string basePath = Path.GetFullPath(Path.GetFullPath(string.IsNullOrEmpty(m_szDownloadPath) ? "." : m_szDownloadPath));
                 if (!basePath.EndsWith(Path.DirectorySeparatorChar.ToString()))
                     basePath += Path.DirectorySeparatorChar;
                 string fullPath = Path.GetFullPath(basePath + szFileName);

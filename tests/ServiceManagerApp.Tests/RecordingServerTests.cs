@@ -9,23 +9,27 @@ using static ServiceManagerApp.Tests.CommunicatorTests;
 namespace ServiceManagerApp.Tests
 {
     /// <summary>
-    /// Starts the recording server's stand-ins the way the program does, through a SystemControl,
-    /// on a fresh settings store; ends every service and puts the INI back afterwards.
+    /// Starts the program's window on a fresh settings store, and with it the recording server's
+    /// stand-ins; ends every service and puts the INI back afterwards.
     /// </summary>
     public sealed class RecordingServer : IDisposable
     {
         public static readonly string ServiceFolder = Path.Combine(MSInfoManager.Path, "Bin", "Service");
         public static readonly string[] Services = { "RSWatchDogService", "RSMasterService", "RSStorageService", "RSRecordService" };
         private readonly string[] ini = File.ReadAllLines(Path.Combine(MSInfoManager.Path, MSInfoManager.FileName));
-        internal readonly SystemControl Control;
+        public readonly Desktop Desktop;
 
         public RecordingServer()
         {
             EndServices();
             File.Delete(Path.Combine(ServiceFolder, "MasterSettings.xml"));
             File.Delete(Log);
-            Control = new SystemControl();
-            Control.RefreshEvent += (s, e) => { };
+            Desktop = new Desktop();
+        }
+
+        internal SystemControl Control
+        {
+            get { return Desktop.Control; }
         }
 
         public static string Log
@@ -53,8 +57,8 @@ namespace ServiceManagerApp.Tests
 
         public void Dispose()
         {
+            Desktop.Dispose();
             EndServices();
-            Control.Clear();
             File.WriteAllLines(Path.Combine(MSInfoManager.Path, MSInfoManager.FileName), ini);
         }
     }
