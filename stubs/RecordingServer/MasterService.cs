@@ -42,12 +42,11 @@ namespace RecordingServer
         };
 
         private readonly string storeFile;
-        private readonly XElement settings;
+        private XElement settings;
 
         public MasterService(string storeFile)
         {
             this.storeFile = storeFile;
-            settings = SettingsStore.Load(storeFile);
         }
 
         /// <summary>Serves until the process is ended; a change of the INI's language is sent as CEGUI_LANGUAGE.</summary>
@@ -75,11 +74,15 @@ namespace RecordingServer
             }
         }
 
-        /// <summary>The RESPONSE to one REQUEST, and after an update the EVENT that follows it.</summary>
+        /// <summary>
+        /// The RESPONSE to one REQUEST, and after an update the EVENT that follows it. The store is
+        /// read anew for each, so that ServiceExecutor's resets reach a running service.
+        /// </summary>
         public List<XElement> Handle(byte[] request)
         {
-            lock (settings)
+            lock (storeFile)
             {
+                settings = SettingsStore.Load(storeFile);
                 XElement root = new XMLHelper(request, 0).GetRootElement();
                 int command, subcommand;
                 SettingObject setting;

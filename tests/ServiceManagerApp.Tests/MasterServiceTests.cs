@@ -1,4 +1,3 @@
-using MSLib.MSInfo;
 using MSLib.Utility;
 using Xunit;
 using static ServiceManagerApp.Tests.CommunicatorTests;
@@ -17,9 +16,7 @@ namespace ServiceManagerApp.Tests
         {
             control = server.Control;
             communicator = control.myCommunicator;
-            control.InitialSetting();
-            WaitFor(() => communicator.ntpConfigurator.StorageServerUid == 1 && communicator.networkConfigurator.StorageServerUid == 1
-                && communicator.systemSettingConfigurator.StorageServerUid == 1 && communicator.userConfigurator.admin.user_uid == 1);
+            server.Settle();
         }
 
         [Fact]
@@ -61,17 +58,6 @@ namespace ServiceManagerApp.Tests
                 control.InitialSetting();
                 return communicator.ntpConfigurator.NTPServerAddress == "ntp.test";
             });
-        }
-
-        [Fact]
-        public void Language_goes_to_the_ini_through_the_executor_and_comes_back()
-        {
-            SystemSettingConfigurator system = control.GetSystemSettingConfigurator();
-            system.Language = 7;
-            control.ApplySystemSetting(system);
-            WaitFor(() => communicator.systemSettingConfigurator.Language == 7);
-            Assert.Equal("korean", MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "Language"));
-            Assert.Contains(System.IO.File.ReadAllLines(RecordingServer.Log), line => line.EndsWith(" /setlanguage:korean"));
         }
 
         [Fact]

@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Threading;
 using System.ServiceProcess;
+using System.Windows.Forms;
+using LangLib;
 using MSLib.MSInfo;
 using Xunit;
 using static ServiceManagerApp.Tests.CommunicatorTests;
@@ -30,6 +33,22 @@ namespace ServiceManagerApp.Tests
         internal SystemControl Control
         {
             get { return Desktop.Control; }
+        }
+
+        /// <summary>
+        /// Waits until the services run and the window's settings are loaded, after what the
+        /// 5 s status timer would do now, so that no late reply refreshes a tab under a test.
+        /// </summary>
+        public void Settle()
+        {
+            WaitFor(() => AllAre(ServiceControllerStatus.Running));
+            Desktop.Call("UpdateServiceStatus");
+            Communicator communicator = Control.myCommunicator;
+            Control.InitialSetting();
+            WaitFor(() => communicator.networkConfigurator.GetListNic2Info().Count > 0 && communicator.userConfigurator.admin.user_uid == 1
+                && communicator.ntpConfigurator.StorageServerUid == 1 && communicator.systemSettingConfigurator.StorageServerUid == 1);
+            Thread.Sleep(1000);
+            Desktop.TakeSeen();
         }
 
         public static string Log
@@ -76,6 +95,7 @@ namespace ServiceManagerApp.Tests
         public SystemControlTests(RecordingServer server)
         {
             this.server = server;
+            server.Settle();
         }
 
         [Fact]
@@ -87,14 +107,30 @@ namespace ServiceManagerApp.Tests
             Assert.Contains(log, line => line.EndsWith(" /start"));
         }
 
-        [Fact]
-        public void Stop_ends_the_services_and_start_brings_them_back()
+        private void StatusShows(StringID service, StringID licence, bool startEnabled, bool tabsEnabled)
         {
+            Desktop desktop = server.Desktop;
+            desktop.Call("UpdateServiceStatus");
+            foreach (string label in new[] { "Tab1LblWatchdog2", "Tab1LblMaster2", "Tab1LblStorage2", "Tab1LblRecord2" })
+                Assert.Equal(SystemControl.GetText(service), desktop.Get<Label>(label).Text);
+            Assert.Equal(SystemControl.GetText(licence), desktop.Get<Label>("Tab1LblLicensing2").Text);
+            Assert.Equal(startEnabled, desktop.Get<Button>("Tab1BtnStartService").Enabled);
+            Assert.Equal(!startEnabled, desktop.Get<Button>("Tab1BtnStopService").Enabled);
+            Assert.Equal(tabsEnabled, desktop.Get<TextBox>("textNTPServerAddress").Enabled);
+        }
+
+        [Fact]
+        public void Stop_ends_the_services_and_start_brings_them_back_as_the_startup_tab_shows()
+        {
+            StatusShows(StringID.SSF_ACTIVE, StringID.SSF_ACTIVATION, false, true);
             server.Control.StopService();
             WaitFor(() => RecordingServer.AllAre(ServiceControllerStatus.Stopped));
+            StatusShows(StringID.SSF_INACTIVE, StringID.SSF_INACTIVATION, true, false);
+
             server.Control.StartService();
             Assert.Equal(ServiceControllerStatus.Running, SystemControl.GetStatusWin32Service(SystemControl.m_strWatchdogServiceName));
             WaitFor(() => RecordingServer.AllAre(ServiceControllerStatus.Running));
+            StatusShows(StringID.SSF_ACTIVE, StringID.SSF_ACTIVATION, false, true);
         }
     }
 }
