@@ -27,6 +27,7 @@ namespace ServiceManagerApp.Tests
             EndServices();
             File.Delete(Path.Combine(ServiceFolder, "MasterSettings.xml"));
             File.Delete(Log);
+            MSInfoManager.IniWriteValue(MSInfoManager.UpdateSession, "DownloadFolder", Path.Combine(MSInfoManager.Path, "Download"));
             Desktop = new Desktop();
         }
 
