@@ -42,7 +42,6 @@ namespace RecordingServer
         };
 
         private readonly string storeFile;
-        private XElement settings;
 
         public MasterService(string storeFile)
         {
@@ -54,11 +53,7 @@ namespace RecordingServer
         {
             using (NiwPipe pipe = new NiwPipe(PIPE_MASTER, false, 1))
             {
-                pipe.OnReceive += bytes =>
-                {
-                    foreach (XElement message in Handle(bytes))
-                        NiwPipe.Send(PIPE_SERVICEMANAGER, Encoding.UTF8.GetBytes(message.ToString(SaveOptions.DisableFormatting)), 1000);
-                };
+                pipe.OnReceive += bytes => Handle(bytes).ForEach(Send);
                 string language = MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "Language");
                 while (true)
                 {
@@ -67,11 +62,15 @@ namespace RecordingServer
                     if (current != "" && !current.Equals(language, StringComparison.OrdinalIgnoreCase))
                     {
                         language = current;
-                        XElement languageEvent = Message("EVENT", (int)EVENT_TYPE.UPDATE, (int)SUB_EVENT_TYPE.CEGUI_LANGUAGE, null);
-                        NiwPipe.Send(PIPE_SERVICEMANAGER, Encoding.UTF8.GetBytes(languageEvent.ToString(SaveOptions.DisableFormatting)), 1000);
+                        Send(Message("EVENT", (int)EVENT_TYPE.UPDATE, (int)SUB_EVENT_TYPE.CEGUI_LANGUAGE, null));
                     }
                 }
             }
+        }
+
+        private static void Send(XElement message)
+        {
+            NiwPipe.Send(PIPE_SERVICEMANAGER, Encoding.UTF8.GetBytes(message.ToString(SaveOptions.DisableFormatting)), 1000);
         }
 
         /// <summary>
@@ -82,7 +81,7 @@ namespace RecordingServer
         {
             lock (storeFile)
             {
-                settings = SettingsStore.Load(storeFile);
+                XElement settings = SettingsStore.Load(storeFile);
                 XElement root = new XMLHelper(request, 0).GetRootElement();
                 int command, subcommand;
                 SettingObject setting;
@@ -93,7 +92,7 @@ namespace RecordingServer
                     return Refuse(0, 0);
 
                 if (command == (int)DEF_NETWORK.REQ_COMMAND.GET_OBJECT)
-                    return new List<XElement> { Message("RESPONSE", (int)REQ_TYPE.REQUEST_GET, (int)setting.Response, Stored(setting)) };
+                    return new List<XElement> { Message("RESPONSE", (int)REQ_TYPE.REQUEST_GET, (int)setting.Response, Stored(settings, setting)) };
 
                 List<XElement> received = root.Elements(setting.Element).ToList();
                 if (command != (int)DEF_NETWORK.REQ_COMMAND.UPDATE_OBJECT || received.Count == 0)
@@ -110,22 +109,24 @@ namespace RecordingServer
                 }
                 SettingsStore.Save(storeFile, settings);
 
+                // The second message gets copies: an element with a parent is copied when added.
+                List<XElement> body = Stored(settings, setting);
                 return new List<XElement>
                 {
-                    Message("RESPONSE", (int)REQ_TYPE.REQUEST_SET, (int)setting.Response, Stored(setting)),
-                    Message("EVENT", (int)EVENT_TYPE.UPDATE, (int)setting.Event, Stored(setting)),
+                    Message("RESPONSE", (int)REQ_TYPE.REQUEST_SET, (int)setting.Response, body),
+                    Message("EVENT", (int)EVENT_TYPE.UPDATE, (int)setting.Event, body),
                 };
             }
         }
 
-        private List<XElement> Refuse(REQ_TYPE command, SUB_REQ_TYPE subcommand)
+        private static List<XElement> Refuse(REQ_TYPE command, SUB_REQ_TYPE subcommand)
         {
             XElement response = Message("RESPONSE", (int)command, (int)subcommand, null);
             response.SetAttributeValue("res_code", (int)RES_CODE.REQ_RES_ERR_PARAMETER_NOT_VALID);
             return new List<XElement> { response };
         }
 
-        private List<XElement> Stored(SettingObject setting)
+        private static List<XElement> Stored(XElement settings, SettingObject setting)
         {
             List<XElement> elements = settings.Elements(setting.Element).Select(element => new XElement(element)).ToList();
             if (setting.Element == "STORAGENETWORK")
