@@ -828,6 +828,7 @@ namespace ServiceManagerApp
         {
             m_DoClose = true;
             m_hTimer.Dispose();
+            SvcManNotifyIcon.Dispose();
             Close();
             Dispose();
         }

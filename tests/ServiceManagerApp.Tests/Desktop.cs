@@ -127,18 +127,11 @@ namespace ServiceManagerApp.Tests
             }
         }
 
-        /// <summary>
-        /// Exit on the tray menu. Mono's NotifyIcon(IContainer) does not join the container, so the
-        /// window's Dispose leaves the tray icon to a finalizer that would reach for the closed
-        /// display and stall the test run's end: it is disposed first.
-        /// </summary>
+        /// <summary>Exit on the tray menu.</summary>
         public void Exit()
         {
             if (!Ended)
-            {
-                OnWindow(() => Get<NotifyIcon>("SvcManNotifyIcon").Dispose());
                 Call("SvcManMenuItem6_Click", null, EventArgs.Empty);
-            }
             ui.Join(10000);
         }
 
