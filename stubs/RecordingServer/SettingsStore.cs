@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using CommonLib;
+using CommonUtil;
 using MSLib.Utility;
 
 namespace RecordingServer
@@ -23,11 +24,11 @@ namespace RecordingServer
                     new XAttribute("ip_addr1", MasterService.AnyIp),
                     new XAttribute("mac2", MasterService.AnyMac),
                     new XAttribute("ip_addr2", MasterService.AnyIp),
-                    new XAttribute("master_control_port", 4505),
-                    new XAttribute("storage_control_port", 4506),
-                    new XAttribute("storage_media_port", 4507),
-                    new XAttribute("storage_remote_port", 4508),
-                    new XAttribute("reserved_port", 4509)),
+                    new XAttribute("master_control_port", (int)DEF_PORT.MASTER_CONTROL_PORT),
+                    new XAttribute("storage_control_port", (int)DEF_PORT.STORAGE_CONTROL_PORT),
+                    new XAttribute("storage_media_port", (int)DEF_PORT.STORAGE_MEDIA_PORT),
+                    new XAttribute("storage_remote_port", (int)DEF_PORT.STORAGE_REMOTE_PORT),
+                    new XAttribute("reserved_port", (int)DEF_PORT.RESERVED_PORT)),
                 new XElement("NTPINFO",
                     new XAttribute("storageserver_uid", 1),
                     new XAttribute("address", "pool.ntp.org"),
