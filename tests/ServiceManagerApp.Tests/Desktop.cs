@@ -84,6 +84,14 @@ namespace ServiceManagerApp.Tests
             Form.Invoke(action);
         }
 
+        /// <summary>Opens the tab, which loads it, lets the user edit it, then presses Apply.</summary>
+        public void Apply(string tab, Action edit)
+        {
+            OnWindow(() => Get<TabControl>("MainTabCtrl").SelectedTab = Get<TabPage>(tab));
+            OnWindow(edit);
+            Call("BtnApply_Click", null, EventArgs.Empty);
+        }
+
         public List<string> TakeSeen()
         {
             lock (Seen)

@@ -148,15 +148,13 @@ namespace ServiceManagerApp.Tests
         {
             try
             {
-                desktop.OnWindow(() => desktop.Get<TabControl>("MainTabCtrl").SelectedTab = desktop.Get<TabPage>("TabPage_Update"));
-                desktop.OnWindow(() =>
+                desktop.Apply("TabPage_Update", () =>
                 {
                     desktop.Form.checkBoxUse.Checked = true;
                     desktop.Form.radioButtonCycle2.Checked = true;
                     desktop.Form.comboBoxValue.SelectedIndex = 3;
                     desktop.Form.dateTimeValue.Value = new DateTime(2008, 4, 11, 4, 30, 15);
                 });
-                desktop.Call("BtnApply_Click", null, EventArgs.Empty);
                 Assert.Equal(new[] { "Y", "2", "4", "043015" }, Array.ConvertAll(new[] { "AutoCheck", "CheckCycle", "CheckValue1", "CheckValue2" },
                     key => MSInfoManager.IniReadValue(MSInfoManager.UpdateSession, key)));
 

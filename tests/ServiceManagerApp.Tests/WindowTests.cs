@@ -25,17 +25,9 @@ namespace ServiceManagerApp.Tests
             server.Settle();
         }
 
-        /// <summary>Opens the tab, which loads it, lets the user edit it, then presses Apply.</summary>
-        private void Apply(string tab, Action edit)
-        {
-            desktop.OnWindow(() => desktop.Get<TabControl>("MainTabCtrl").SelectedTab = desktop.Get<TabPage>(tab));
-            desktop.OnWindow(edit);
-            desktop.Call("BtnApply_Click", null, EventArgs.Empty);
-        }
-
         private void Refused(string tab, Action edit, StringID message)
         {
-            Apply(tab, edit);
+            desktop.Apply(tab, edit);
             Assert.Equal(new[] { SystemControl.GetText(message) }, desktop.TakeSeen());
         }
 
@@ -113,12 +105,12 @@ namespace ServiceManagerApp.Tests
         public void Language_apply_stores_the_language_and_the_window_texts_follow()
         {
             string english = desktop.OnWindow(() => desktop.Form.Text);
-            Apply("TabPage_Language", () => desktop.Get<ComboBox>("cbLanguage").SelectedIndex = 6);
+            desktop.Apply("TabPage_Language", () => desktop.Get<ComboBox>("cbLanguage").SelectedIndex = 6);
             WaitFor(() => desktop.OnWindow(() => desktop.Form.Text) != english);
             Assert.Equal("korean", MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "Language"));
             Assert.Equal(7, communicator.systemSettingConfigurator.Language);
 
-            Apply("TabPage_Language", () => desktop.Get<ComboBox>("cbLanguage").SelectedIndex = 1);
+            desktop.Apply("TabPage_Language", () => desktop.Get<ComboBox>("cbLanguage").SelectedIndex = 1);
             WaitFor(() => desktop.OnWindow(() => desktop.Form.Text) == english);
         }
 
