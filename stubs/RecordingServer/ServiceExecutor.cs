@@ -4,6 +4,8 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Threading;
 using MSLib.MSInfo;
 
@@ -37,10 +39,34 @@ namespace RecordingServer
             return Execute(args.Length > 0 ? args[0] : "");
         }
 
+        private const int O_WRONLY = 0x1, O_CREAT = 0x40, O_APPEND = 0x400;
+
+        [DllImport("libc")]
+        private static extern int open(string path, int flags, int mode);
+
+        [DllImport("libc")]
+        private static extern IntPtr write(int fd, byte[] buffer, IntPtr count);
+
+        [DllImport("libc")]
+        private static extern int close(int fd);
+
+        /// <summary>
+        /// Appends a line to ServiceExecutor.log in one write to a file opened O_APPEND: the program
+        /// starts an executor per command, and Mono's FileMode.Append seeks to the end instead, so
+        /// that executors started together overwrote each other's lines.
+        /// </summary>
+        private static void Log(string line)
+        {
+            byte[] bytes = Encoding.UTF8.GetBytes(line);
+            int fd = open(Path.Combine(Folder, "ServiceExecutor.log"), O_WRONLY | O_CREAT | O_APPEND, 420 /* rw-r--r-- */);
+            write(fd, bytes, (IntPtr)bytes.Length);
+            close(fd);
+        }
+
         /// <summary>Carries out one command; 0 when done, 1 for a command it does not know.</summary>
         public static int Execute(string command)
         {
-            File.AppendAllText(Path.Combine(Folder, "ServiceExecutor.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + command + Environment.NewLine);
+            Log(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + command + Environment.NewLine);
             string store = Path.Combine(Folder, MasterService.StoreFileName);
 
             if (command == "/start")

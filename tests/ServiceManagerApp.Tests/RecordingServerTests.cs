@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.ServiceProcess;
 using System.Windows.Forms;
@@ -103,8 +104,9 @@ namespace ServiceManagerApp.Tests
         public void Start_at_program_start_sends_the_network_drives_and_runs_every_service()
         {
             Assert.True(RecordingServer.AllAre(ServiceControllerStatus.Running));
+            // Each command starts an executor of its own, so the two may log in either order.
             string[] log = File.ReadAllLines(RecordingServer.Log);
-            Assert.Matches(@" /execute:savend[A-Z]*$", log[0]);
+            Assert.Contains(log, line => Regex.IsMatch(line, @" /execute:savend[A-Z]*$"));
             Assert.Contains(log, line => line.EndsWith(" /start"));
         }
 
