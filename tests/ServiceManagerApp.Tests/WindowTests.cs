@@ -109,6 +109,9 @@ namespace ServiceManagerApp.Tests
             WaitFor(() => desktop.OnWindow(() => desktop.Form.Text) != english);
             Assert.Equal("korean", MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "Language"));
             Assert.Equal(7, communicator.systemSettingConfigurator.Language);
+            // As a user, who takes longer to change back: the Master's event for the INI's new
+            // language follows within a second, and late it would bring back Korean.
+            Thread.Sleep(2000);
 
             desktop.Apply("TabPage_Language", () => desktop.Get<ComboBox>("cbLanguage").SelectedIndex = 1);
             WaitFor(() => desktop.OnWindow(() => desktop.Form.Text) == english);
