@@ -188,7 +188,10 @@ namespace ServiceManagerApp
         private delegate void SetDisplayItems(long lStartSize, long lReadSize);
         private void ViewDownloadProcess(long lStartSize, long lReadSize)
         {
-            if (lblRecvSize.InvokeRequired)
+            // Asked of the form: the download starts before the window is made, and under Mono a
+            // label made meanwhile on the download thread answered true on the window's own thread,
+            // so that Invoke, run there at once, called this again until the stack overflowed.
+            if (InvokeRequired)
             {
                 SetDisplayItems ViewItem = new SetDisplayItems(ViewDownloadProcess);
                 Invoke(ViewItem, new object[] { lStartSize, lReadSize });
