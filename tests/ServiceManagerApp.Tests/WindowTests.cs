@@ -142,8 +142,11 @@ namespace ServiceManagerApp.Tests
             desktop.Call("PropertiesForm_KeyUp", null, new KeyEventArgs(Keys.F5 | Keys.Shift | Keys.Control | Keys.Alt));
             Assert.Equal(new[] { SystemControl.GetText(StringID.SSF_RSM_CHANGE_PASSWD_Q) }, desktop.TakeSeen());
             // The reset and the start go out together, each to an executor of its own, so either may log first.
-            WaitFor(() => File.Exists(RecordingServer.Log) && File.ReadAllText(RecordingServer.Log).Contains(" /start")
-                && File.ReadAllText(RecordingServer.Log).Contains(" /Password:reset"), 60000);
+            WaitFor(() =>
+            {
+                string log = File.Exists(RecordingServer.Log) ? File.ReadAllText(RecordingServer.Log) : "";
+                return log.Contains(" /start") && log.Contains(" /Password:reset");
+            }, 60000);
             Assert.EndsWith(" /stop", File.ReadAllLines(RecordingServer.Log)[0]);
 
             WaitFor(() =>
