@@ -296,7 +296,7 @@ namespace ServiceManagerApp
                 passwordList.Add("passw0rd");
             }
 
-            if (passwordList.Exists(item => input.Contains(item)))
+            if (passwordList.Exists(item => input.ToLowerInvariant().Contains(item)))
             {
                 return true;
             }

@@ -18,6 +18,7 @@ namespace ServiceManagerApp.Tests
         [InlineData("x9ABAB!mz7", SecurityManager.PasswordStrength.IterativePatterns)]
         [InlineData("x9qaws!m7p", SecurityManager.PasswordStrength.NeighboringKeys)]
         [InlineData("x9password!", SecurityManager.PasswordStrength.ContainBadPassword)]
+        [InlineData("x9PassWord!", SecurityManager.PasswordStrength.ContainBadPassword)]
         [InlineData("Tr7#kLm2@vQ", SecurityManager.PasswordStrength.HighSecurity)]
         public void CheckPasswordStrength_returns_the_first_rule_a_password_breaks(string password, SecurityManager.PasswordStrength expected)
         {
