@@ -136,7 +136,7 @@ namespace ServiceManagerApp
         public static extern void SetForegroundWindow(IntPtr hWnd);
 
         [DllImport("shell32.dll")]
-        public static extern Int64 ShellExecute(int hWnd, String lpOperation, String lpFile, String lpParameters, String lpDirectory, Int64 nShowCmd);
+        public static extern IntPtr ShellExecute(IntPtr hWnd, String lpOperation, String lpFile, String lpParameters, String lpDirectory, int nShowCmd);
 
         [DllImport("advapi32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         public static extern IntPtr OpenSCManager(string machineName, string databaseName, uint dwAccess);
@@ -202,7 +202,7 @@ namespace ServiceManagerApp
             IntPtr hSCManager = IntPtr.Zero, hService = IntPtr.Zero;
             try
             {
-                object val = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\Recording Server Watchdog", "Start", 3);
+                object val = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\" + strServiceName, "Start", 3);
 
                 if (val != null)
                 {
@@ -250,7 +250,6 @@ namespace ServiceManagerApp
 
                 if ((hService = OpenService(hSCManager, strServiceName, SERVICE_ALL_ACCESS)) == IntPtr.Zero)
                 {
-                    CloseServiceHandle(hSCManager);
                     return false;
                 }
                 IntPtr hServiceTmp = hService;
@@ -301,7 +300,6 @@ namespace ServiceManagerApp
                     return false;
                 if ((hService = OpenService(hSCManager, strServiceName, SERVICE_ALL_ACCESS)) == IntPtr.Zero)
                 {
-                    CloseServiceHandle(hSCManager);
                     return false;
                 }
                 if ((QueryServiceStatus(hService, ref ssStatus)) == true)
@@ -351,7 +349,6 @@ namespace ServiceManagerApp
                     return false;
                 if ((hService = OpenService(hSCManager, strServiceName, SERVICE_ALL_ACCESS)) == IntPtr.Zero)
                 {
-                    CloseServiceHandle(hSCManager);
                     return false;
                 }
                 if ((QueryServiceStatus(hService, ref ssStatus)) == true)
@@ -417,6 +414,8 @@ namespace ServiceManagerApp
 
                         KillWin32Process(qsc.lpBinaryPathName);
                     }
+                    else
+                        Marshal.FreeHGlobal(bufPtr);
                 }
             }
             finally
@@ -451,6 +450,7 @@ namespace ServiceManagerApp
                 foreach (Process proc in procs)
                 {
                     proc.Kill();
+                    proc.Dispose();
                 }
             }
             catch (Exception e)
@@ -493,7 +493,7 @@ namespace ServiceManagerApp
                 //프로그램 실행
                 if (IntPtr.Zero == findHwnd)
                 {
-                    Int64 iRet = ShellExecute(0, "open", strFileName, "", "", 1);
+                    Int64 iRet = ShellExecute(IntPtr.Zero, "open", strFileName, "", "", 1).ToInt64();
                     // ShellExecute returns more than 32 on success and an error code otherwise.
                     // Show command 1 is SW_SHOWNORMAL.
                     bExec = (iRet > 32) ? true : false;
@@ -691,6 +691,7 @@ namespace ServiceManagerApp
 
             // This literal must match m_strWatchdogServiceName.
             ServiceController sc = new System.ServiceProcess.ServiceController("Recording Server Watchdog");
+            int nPass = 0;
 
             do
             {
@@ -709,7 +710,7 @@ namespace ServiceManagerApp
                 }
 
                 // Each pass waits up to 200 × 100 ms, about 20 seconds, for Running. If that runs
-                // out, the whole start sequence repeats, with no limit on the number of passes.
+                // out, the whole start sequence repeats, three passes in all.
                 for (int i = 0; i < 200; i++ )
                 {
                     sc.Refresh();
@@ -719,7 +720,8 @@ namespace ServiceManagerApp
                     Thread.Sleep(100);
                 }
             }
-            while(sc.Status != ServiceControllerStatus.Running);//서버가 중지하였는지 기다리기
+            while(sc.Status != ServiceControllerStatus.Running && ++nPass < 3);//서버가 중지하였는지 기다리기
+            sc.Dispose();
 
         }
 
@@ -927,8 +929,10 @@ namespace ServiceManagerApp
                 {
                     System.Diagnostics.Debug.WriteLine("SaveNetworkDriveInfo" + e.Message);
                 }
-
+                obj.Dispose();
             }
+            resultCollection.Dispose();
+            searcher.Dispose();
             System.Diagnostics.Debug.WriteLine(string.Format("SaveNetworkDriveInfo 2 nd[{0}]", strNetworkDrive.ToString()));
             SendMessageToServiceExecutor("/execute:savend" + strNetworkDrive.ToString());
         }

@@ -135,5 +135,26 @@ namespace ServiceManagerApp.Tests
             WaitFor(() => RecordingServer.AllAre(ServiceControllerStatus.Running));
             StatusShows(StringID.SSF_ACTIVE, StringID.SSF_ACTIVATION, false, true);
         }
+
+        [Fact]
+        public void Start_gives_up_when_the_executor_cannot_be_reached()
+        {
+            server.Control.StopService();
+            WaitFor(() => RecordingServer.AllAre(ServiceControllerStatus.Stopped));
+            string executor = Path.Combine(RecordingServer.ServiceFolder, "ServiceExecutor.exe");
+            File.Move(executor, executor + ".away");
+            try
+            {
+                Thread start = new Thread(server.Control.StartService) { IsBackground = true };
+                start.Start();
+                Assert.True(start.Join(90000), "the start never ended");
+            }
+            finally
+            {
+                File.Move(executor + ".away", executor);
+            }
+            server.Control.StartService();
+            WaitFor(() => RecordingServer.AllAre(ServiceControllerStatus.Running));
+        }
     }
 }
