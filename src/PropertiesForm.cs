@@ -964,10 +964,10 @@ namespace ServiceManagerApp
                 if (MainTabCtrl.SelectedTab == this.TabPage_Network)
                 {
                     NetworkConfigurator networkConf= m_SysCtrl.GetNetworkConfigurator();
-                    // Get Network List
-                    RefreshComboBoxNicInfo(networkConf.GetListNic1Info(), networkConf.GetListNic2Info());
                     if (networkConf != null)
                     {
+                        // Get Network List
+                        RefreshComboBoxNicInfo(networkConf.GetListNic1Info(), networkConf.GetListNic2Info());
                         this.cbNetworkNIC1.SelectedValue = networkConf.IpAddress1;
                         this.cbNetworkNIC2.SelectedValue = networkConf.MacAddress2;
                         this.checkNetworkNIC2.Checked = networkConf.NicUseCount > 1 ? true : false;
@@ -1178,6 +1178,7 @@ namespace ServiceManagerApp
                     width = newWidth;
                 }
             }
+            g.Dispose();
             cb.DropDownWidth = width;
         }
 

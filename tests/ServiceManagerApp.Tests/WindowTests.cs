@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using LangLib;
@@ -51,6 +52,31 @@ namespace ServiceManagerApp.Tests
             Thread.Sleep(1000);
             Assert.NotEqual("ntp'lan", communicator.ntpConfigurator.NTPServerAddress);
             Assert.Equal(1, communicator.networkConfigurator.NicUseCount);
+        }
+
+        [Fact]
+        public void Network_apply_sends_the_second_nic_by_its_mac_and_ip_address()
+        {
+            CheckBox useNic2 = desktop.Get<CheckBox>("checkNetworkNIC2");
+            ComboBox nic2 = desktop.Get<ComboBox>("cbNetworkNIC2");
+            ComboBoxNicInfo card = null;
+            try
+            {
+                desktop.Apply("TabPage_Network", () =>
+                {
+                    useNic2.Checked = true;
+                    card = nic2.Items.Cast<ComboBoxNicInfo>().First(nic => nic.strMACAddress != "" && nic.strIPAddress != "0.0.0.0");
+                    nic2.SelectedItem = card;
+                });
+                WaitFor(() => communicator.networkConfigurator.NicUseCount == 2);
+                Assert.Equal(card.strMACAddress, communicator.networkConfigurator.MacAddress2);
+                Assert.Equal(card.strIPAddress, communicator.networkConfigurator.IpAddress2);
+            }
+            finally
+            {
+                desktop.Apply("TabPage_Network", () => useNic2.Checked = false);
+                WaitFor(() => communicator.networkConfigurator.NicUseCount == 1);
+            }
         }
 
         [Fact]
