@@ -105,7 +105,7 @@ namespace ServiceManagerApp {
 
 				HttpWebRequest Req = (HttpWebRequest)WebRequest.Create( m_szHTTP_ROOT );
 				Req.ReadWriteTimeout = m_nTimeout;
-				Req.Timeout = 300000;
+				Req.Timeout = m_nTimeout;
 				Req.Method = "GET";
 
 				HttpWebResponse Res = (HttpWebResponse)Req.GetResponse();
@@ -144,6 +144,7 @@ namespace ServiceManagerApp {
 			}
 
 			bool Return = false;
+			bool fCancel = false;
 			Stream s = null;
 			FileStream f = null;
 			StreamReader sr = null;
@@ -171,6 +172,7 @@ namespace ServiceManagerApp {
 
 						if( null != CheckCancel && CheckCancel() ) {
 								
+							fCancel = true;
 							break; 
 						}
 
@@ -182,12 +184,12 @@ namespace ServiceManagerApp {
 						if( null != ProgressView ) {
 
 							totalBytesRead += bytesRead;
-							ProgressView( szFileName, true, 1000, (int)((totalBytesRead*1000)/nDownloadFileSize), nDownloadFileSize, StartTime );
+							ProgressView( szFileName, true, 1000, 0 < nDownloadFileSize ? (int)((totalBytesRead*1000)/nDownloadFileSize) : 0, nDownloadFileSize, StartTime );
 						}
 					}
 				}
 
-				Return = true;
+				Return = !fCancel;
 
 			} catch( Exception Ex ) {
 				
@@ -220,7 +222,9 @@ namespace ServiceManagerApp {
 
 			long nDownloadFileSize = GetFileSize( szDownloadName );
 			DownloadForm frmDownload = new DownloadForm( m_szHTTP_PATH, szOldVersion, szNewVersion, m_szHTTP_ROOT + m_szHTTP_PATH, szDownloadName, szFileName, nDownloadFileSize, fResumDownload, fRelease, szReleaseNote );
-			if( DialogResult.OK == frmDownload.ShowDialog() ) {
+			DialogResult Result = frmDownload.ShowDialog();
+			frmDownload.Dispose();
+			if( DialogResult.OK == Result ) {
 
 				return( true );
 			}

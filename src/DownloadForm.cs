@@ -34,7 +34,7 @@ namespace ServiceManagerApp
             {
                 if (!fResumDownload)
                 {
-                    if (File.Exists(m_szFileName)) File.Delete(m_szFileName);
+                    if (File.Exists(szFileName)) File.Delete(szFileName);
                 }
             }
             catch (Exception ex)
@@ -114,7 +114,7 @@ namespace ServiceManagerApp
                         {
                             lStartSize = sw.Length;
                             sw.Seek(0, SeekOrigin.End);
-                            httpReq.AddRange(Convert.ToInt32(lStartSize));
+                            httpReq.AddRange(lStartSize);
                         }
                     }
                 }
@@ -126,6 +126,14 @@ namespace ServiceManagerApp
                 httpReq.Timeout     = 20000;
                 HttpWebResponse httpResp = (HttpWebResponse)httpReq.GetResponse();
                 responseStream = httpResp.GetResponseStream();
+
+                if (lStartSize > 0 && httpResp.StatusCode != HttpStatusCode.PartialContent)
+                {
+                    // The server ignored the range and sends the whole file: it is written anew.
+                    sw.Close();
+                    sw = File.Create(m_szFileName);
+                    lStartSize = 0;
+                }
 
                 if (szRequestFileName.Length == 0)
                 {
@@ -206,7 +214,7 @@ namespace ServiceManagerApp
                 lblPassTime.Text = tsPassTime.ToString().Substring(0, 8);
                 lblRemTime.Text = tsRemainTime.ToString().Substring(0, 8);
                 lblSpeed.Text = String.Format("{0:N} KB/s", Convert.ToInt32((lReadSize / 1024) / tsPassTime.TotalSeconds)).Replace(".00", "");
-                probarDownload.Value = (int)((lStartSize + lReadSize) * 1000 / m_lFileSize);
+                probarDownload.Value = 0 < m_lFileSize ? (int)((lStartSize + lReadSize) * 1000 / m_lFileSize) : 0;
                 lblPercent.Text = Convert.ToInt32(probarDownload.Value / 10).ToString() + " %";
             }
         }

@@ -1359,7 +1359,7 @@ namespace ServiceManagerApp
         private void btnUpdateCheck_Click(object sender, EventArgs e)
         {
 
-            if (m_bUpgrading)
+            if (m_bUpgrading || (m_thHTTPServer != null && m_thHTTPServer.IsAlive))
                 return;
 
             if (GetServerIP() != "")
@@ -1375,7 +1375,7 @@ namespace ServiceManagerApp
         }
         private void CheckUpdateInformation()
         {
-            if (m_bUpgrading)
+            if (m_bUpgrading || (m_thHTTPServer != null && m_thHTTPServer.IsAlive))
                 return;
 
             if (GetServerIP() != "")
@@ -1442,7 +1442,7 @@ namespace ServiceManagerApp
                 System.Diagnostics.Debug.WriteLine("Server Check Error : " + ex.Message);
             }
             
-            m_thHTTPServer.Abort();
+            Thread.CurrentThread.Abort();
             
         }
         private void UpdateProcess()

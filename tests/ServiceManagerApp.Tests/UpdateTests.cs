@@ -19,9 +19,16 @@ namespace ServiceManagerApp.Tests
     public sealed class UpdateServer : IDisposable
     {
         public static readonly string Root = Path.Combine(Path.GetTempPath(), "update-server");
+        public const string Webfs = "webfsd -F -p {0} -i 127.0.0.1 -r {1}";
+        /// <summary>Python's http.server, which answers a range request with the whole file.</summary>
+        public const string NoRanges = "python3 -m http.server {0} -b 127.0.0.1 -d {1}";
         private readonly Process server;
 
-        public UpdateServer(params string[] history)
+        public UpdateServer(params string[] history) : this(Webfs, history)
+        {
+        }
+
+        public UpdateServer(string program, string[] history)
         {
             if (Directory.Exists(Root))
                 Directory.Delete(Root, true);
@@ -30,7 +37,8 @@ namespace ServiceManagerApp.Tests
                 File.WriteAllLines(Path.Combine(Folder, ClassDefine.INFO_FILE_NAME), history);
             File.Copy(Path.Combine(MSInfoManager.Path, "Setup", "Setup.exe"), Path.Combine(Folder, "setup.exe"));
             File.WriteAllText(Path.Combine(Folder, "note.txt"), "Release note");
-            server = Process.Start("webfsd", "-F -p " + ClassDefine.HTTP_SERVER_PORT_NO + " -i 127.0.0.1 -r " + Root);
+            string[] command = string.Format(program, ClassDefine.HTTP_SERVER_PORT_NO, Root).Split(new[] { ' ' }, 2);
+            server = Process.Start(command[0], command[1]);
             WaitFor(() =>
             {
                 try
@@ -103,6 +111,26 @@ namespace ServiceManagerApp.Tests
                 Assert.StartsWith(ClassDefine.GetMessage(38).Replace("%s", ClassDefine.INFO_FILE_NAME), Assert.Single(CheckNow()));
         }
 
+        [Fact]
+        public void A_second_press_during_a_check_starts_no_second_check()
+        {
+            desktop.Call("btnUpdateCheck_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { ClassDefine.GetMessage(21) }, CheckNow());
+        }
+
+        [Fact]
+        public void A_cancelled_block_download_fails()
+        {
+            using (new UpdateServer(Release("v1.3.0_200")))
+            {
+                string serverIP = MSInfoManager.IniReadValue(MSInfoManager.UpdateSession, "ServerIP");
+                ClassUpdateHTTP http = new ClassUpdateHTTP(serverIP);
+                http.SetHTTPModel(serverIP, desktop.Get<string>("m_szUpdateFolder"));
+                http.CheckCancel = () => true;
+                Assert.False(http.BlockDownload("setup.exe", Path.Combine(download, "setup.exe")));
+            }
+        }
+
         [Theory]
         [InlineData("v1.2.0_100", false)]
         [InlineData("v1.1.9_900", false)]
@@ -126,10 +154,13 @@ namespace ServiceManagerApp.Tests
             }
         }
 
-        [Fact]
-        public void A_forced_cached_release_resumes_its_download_and_runs_the_installer_without_asking()
+        /// <summary>A server that ignores the range sends the whole file, which then replaces the part.</summary>
+        [Theory]
+        [InlineData(UpdateServer.Webfs)]
+        [InlineData(UpdateServer.NoRanges)]
+        public void A_forced_cached_release_resumes_its_download_and_runs_the_installer_without_asking(string program)
         {
-            using (new UpdateServer(Release("v1.3.0_200", "Y", "Y")))
+            using (new UpdateServer(program, new[] { Release("v1.3.0_200", "Y", "Y") }))
             {
                 byte[] installer = File.ReadAllBytes(Path.Combine(UpdateServer.Folder, "setup.exe"));
                 File.WriteAllBytes(Path.Combine(download, "setup.exe"), installer.Take(installer.Length / 2).ToArray());
