@@ -13,8 +13,8 @@ using static ServiceManagerApp.Tests.CommunicatorTests;
 namespace ServiceManagerApp.Tests
 {
     /// <summary>
-    /// The update server: webfsd (Debian's webfs) on this machine serving a folder laid out as
-    /// the program asks for it, with the installer stand-in and a release note.
+    /// The update server: webfsd (Debian's webfs), or the program given, on this machine serving a
+    /// folder laid out as the program asks for it, with the installer stand-in and a release note.
     /// </summary>
     public sealed class UpdateServer : IDisposable
     {
