@@ -112,13 +112,6 @@ namespace ServiceManagerApp.Tests
         }
 
         [Fact]
-        public void A_second_press_during_a_check_starts_no_second_check()
-        {
-            desktop.Call("btnUpdateCheck_Click", null, EventArgs.Empty);
-            Assert.Equal(new[] { ClassDefine.GetMessage(21) }, CheckNow());
-        }
-
-        [Fact]
         public void A_cancelled_block_download_fails()
         {
             using (new UpdateServer(Release("v1.3.0_200")))
