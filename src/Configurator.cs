@@ -164,16 +164,13 @@ namespace ServiceManagerApp
                         this.storageserver_uid = storageserver_uid;
 
                     // NTP Server 주소
-                    String address = XMLHelper.GetAttribute(ntp_element, "address");
-                    this.address = address;
+                    this.address = XMLHelper.GetAttribute(ntp_element, "address");
                     
                     // TRUE : 매번, FALSE : 매일 동기화
-                    Int32 use_schedule = Convert.ToInt32(XMLHelper.GetAttribute(ntp_element, "use_schedule"));
-                    this.use_schedule = use_schedule;
+                    this.use_schedule = Convert.ToInt32(XMLHelper.GetAttribute(ntp_element, "use_schedule"));
 
                     // 동기화 시간
-                    Int32 cycle_sec = Convert.ToInt32(XMLHelper.GetAttribute(ntp_element, "cycle_sec"));
-                    this.cycle_sec = cycle_sec;
+                    this.cycle_sec = Convert.ToInt32(XMLHelper.GetAttribute(ntp_element, "cycle_sec"));
 
                     ChangeEvent(this, null);
                 }
@@ -486,7 +483,7 @@ namespace ServiceManagerApp
                     {
                         // These are the interfaces of the machine running this tool, not of the
                         // server.
-                        NetworkInterface[] bindings = NetworkInterface.GetAllNetworkInterfaces();
+                        NetworkInterface[] localInterfaces = NetworkInterface.GetAllNetworkInterfaces();
 
                         NicInfo nicinfo;
                         foreach (XElement info in nic_list_element.Elements("NICINFO"))
@@ -513,20 +510,20 @@ namespace ServiceManagerApp
                         // matches a server entry that has a non-empty name and the interface is
                         // Up. It adds one entry per unicast address, which can include IPv6
                         // addresses, and it takes the server's name.
-                        foreach (NetworkInterface fooBinding in bindings)
+                        foreach (NetworkInterface localInterface in localInterfaces)
                         {
-                            string mac = CovertToMACAddressFormat(fooBinding.GetPhysicalAddress().ToString());
+                            string mac = ConvertToMACAddressFormat(localInterface.GetPhysicalAddress().ToString());
                             
                             // If several server entries share a MAC, the first one's name is used.
                             string name = lst_nic2_info.Where(info => info.m_strMACAddress == mac).Select(info => info.m_strNIC).FirstOrDefault();
-                            if (name != null && name != "" && fooBinding.OperationalStatus == OperationalStatus.Up)
+                            if (name != null && name != "" && localInterface.OperationalStatus == OperationalStatus.Up)
                             {                                
-                                foreach (UnicastIPAddressInformation fooIPInfo in fooBinding.GetIPProperties().UnicastAddresses)
+                                foreach (UnicastIPAddressInformation unicastAddress in localInterface.GetIPProperties().UnicastAddresses)
                                 {
                                     NicInfo info = new NicInfo();
                                     info.m_strNIC = name;
                                     info.m_strMACAddress = mac;
-                                    info.m_strIPAddress = fooIPInfo.Address.ToString();
+                                    info.m_strIPAddress = unicastAddress.Address.ToString();
 
                                     lst_nic1_info.Add(info);
                                 }
@@ -597,7 +594,7 @@ namespace ServiceManagerApp
         /// Inserts a colon after every two characters of the PhysicalAddress string. For example,
         /// "001122AABBCC" becomes "00:11:22:AA:BB:CC". A null or empty input returns "".
         /// </summary>
-        private String CovertToMACAddressFormat(String source)
+        private String ConvertToMACAddressFormat(String source)
         {
             if (source == null || source.Length < 1)
                 return "";
@@ -687,38 +684,38 @@ namespace ServiceManagerApp
                 XElement root_element = xml.GetRootElement();
 
                 IEnumerable<XElement> users_element = root_element.Elements("USER");
-                UserProperty user;
+                UserProperty account;
                 foreach (XElement user_element in users_element)
                 {
-                    user = new UserProperty();
+                    account = new UserProperty();
                     // 유저 UID
-                    user.user_uid = Convert.ToUInt32(XMLHelper.GetAttribute(user_element, "user_uid"));
+                    account.user_uid = Convert.ToUInt32(XMLHelper.GetAttribute(user_element, "user_uid"));
                     // 유저 이름
-                    user.name = XMLHelper.GetAttribute(user_element, "name");
+                    account.name = XMLHelper.GetAttribute(user_element, "name");
                     // 유저 설명
-                    user.description = XMLHelper.GetAttribute(user_element, "description");
+                    account.description = XMLHelper.GetAttribute(user_element, "description");
                     // 유저 깊이
-                    user.depth_l = Convert.ToInt32(XMLHelper.GetAttribute(user_element, "depth_l"));
+                    account.depth_l = Convert.ToInt32(XMLHelper.GetAttribute(user_element, "depth_l"));
                     // 유저 상위 유저
-                    user.parent_l_uid = Convert.ToUInt32(XMLHelper.GetAttribute(user_element, "parent_l_uid"));
+                    account.parent_l_uid = Convert.ToUInt32(XMLHelper.GetAttribute(user_element, "parent_l_uid"));
                     // 유저 암호
-                    user.password = XMLHelper.GetAttribute(user_element, "password");
+                    account.password = XMLHelper.GetAttribute(user_element, "password");
                     // 유저 전화번호
-                    user.phone = XMLHelper.GetAttribute(user_element, "phone");
+                    account.phone = XMLHelper.GetAttribute(user_element, "phone");
                     // 유저 이메일
-                    user.email = XMLHelper.GetAttribute(user_element, "email");
+                    account.email = XMLHelper.GetAttribute(user_element, "email");
 
                     // An element counts as admin if its uid equals DEFAULT_ADMIN_UID or its name
                     // is "admin". Later matches replace earlier ones. Any other name is ignored.
-                    if (user.user_uid == CommonLib.DEF_NETWORK.DEFAULT_ADMIN_UID || user.name.Equals("admin"))
+                    if (account.user_uid == CommonLib.DEF_NETWORK.DEFAULT_ADMIN_UID || account.name.Equals("admin"))
                     {
                         // The field is replaced with a new object, so references taken earlier to
                         // the old admin or user object no longer see updates.
-                        admin = user;
+                        admin = account;
                     }
-                    else if (user.name.Equals("user"))
+                    else if (account.name.Equals("user"))
                     {
-                        this.user = user;
+                        this.user = account;
                     }
                 }
 
