@@ -36,15 +36,14 @@ namespace ServiceManagerApp
 
         /// <summary>
         /// The parameters are typed as Configurator but cast at once; passing the wrong subclass in
-        /// any position throws InvalidCastException here. The language slot must be a
-        /// SystemSettingConfigurator.
+        /// any position throws InvalidCastException here.
         /// </summary>
-        public Communicator(Configurator network, Configurator ntp, Configurator user, Configurator language, Configurator client)
+        public Communicator(Configurator network, Configurator ntp, Configurator user, Configurator systemSetting, Configurator client)
         {
             networkConfigurator = (NetworkConfigurator)network;
             ntpConfigurator = (NTPConfigurator)ntp;
             userConfigurator = (UserConfigurator)user;
-            systemSettingConfigurator = (SystemSettingConfigurator)language;
+            systemSettingConfigurator = (SystemSettingConfigurator)systemSetting;
             clientConfigurator = (ClientConfigurator)client;
 
 
@@ -84,8 +83,7 @@ namespace ServiceManagerApp
             lock (networkConfigurator)
             {
                 byte[] buffer = xml.XmlToArray();
-                PipeLibrary.PipeErrCode ret = 0;
-                ret = NiwPipe.Send(PIPE_MASTER, buffer, 1000);
+                PipeLibrary.PipeErrCode ret = NiwPipe.Send(PIPE_MASTER, buffer, 1000);
 
                 NVRUtil.OutputDebugString(string.Format("[ServiceManagerApp.Communicator] Send to MasterService  return[{0}] data[{1}]", ret, xml.ToString()));
             }
@@ -93,7 +91,7 @@ namespace ServiceManagerApp
 
         public void UpdateNetwork()
         {
-            Send((networkConfigurator.RequestUpdateToXML()));
+            Send(networkConfigurator.RequestUpdateToXML());
         }
         /// <summary>
         /// The overloads taking a configurator send that instance's state instead of the one held
@@ -101,70 +99,70 @@ namespace ServiceManagerApp
         /// </summary>
         public void UpdateNetwork(NetworkConfigurator network)
         {
-            Send((network.RequestUpdateToXML()));
+            Send(network.RequestUpdateToXML());
             return;
         }
         public void GetNetwork()
         {
-            Send((networkConfigurator.RequestGetToXML()));
+            Send(networkConfigurator.RequestGetToXML());
         }
 
         public void UpdateNTP()
         {
-            Send((ntpConfigurator.RequestUpdateToXML()));
+            Send(ntpConfigurator.RequestUpdateToXML());
         }
         public void UpdateNTP(NTPConfigurator ntp)
         {
-            Send((ntp.RequestUpdateToXML()));
+            Send(ntp.RequestUpdateToXML());
         }
         public void GetNTP()
         {
-            Send((ntpConfigurator.RequestGetToXML()));
+            Send(ntpConfigurator.RequestGetToXML());
         }
 
         public void UpdateUser()
         {
-            Send((userConfigurator.RequestUpdateToXML()));
+            Send(userConfigurator.RequestUpdateToXML());
             return;
         }
         public void UpdateUser(UserConfigurator user)
         {
-            Send((user.RequestUpdateToXML()));
+            Send(user.RequestUpdateToXML());
             return;
         }
         public void GetUser()
         {
-            Send((userConfigurator.RequestGetToXML()));
+            Send(userConfigurator.RequestGetToXML());
         }
 
         public void UpdateSystemSetting()
         {
-            Send((systemSettingConfigurator.RequestUpdateToXML()));
+            Send(systemSettingConfigurator.RequestUpdateToXML());
             return;
         }
         public void UpdateSystemSetting(SystemSettingConfigurator system)
         {
-            Send((system.RequestUpdateToXML()));
+            Send(system.RequestUpdateToXML());
             return;
         }
         public void GetSystemSetting()
         {
-            Send((systemSettingConfigurator.RequestGetToXML()));
+            Send(systemSettingConfigurator.RequestGetToXML());
         }
 
         public void UpdateClient()
         {
-            Send((clientConfigurator.RequestUpdateToXML()));
+            Send(clientConfigurator.RequestUpdateToXML());
             return;
         }
         public void UpdateClient(ClientConfigurator client)
         {
-            Send((client.RequestUpdateToXML()));
+            Send(client.RequestUpdateToXML());
             return;
         }
         public void GetClient()
         {
-            Send((clientConfigurator.RequestGetToXML()));
+            Send(clientConfigurator.RequestGetToXML());
         }
 
 
@@ -234,7 +232,7 @@ namespace ServiceManagerApp
                                 }
                                 catch (Exception ex)
                                 {
-                                    NVRUtil.OutputDebugString(2, this, string.Format("[ServiceManager::ReceiveHandler] exception : {0}", ex.ToString()));
+                                    NVRUtil.OutputDebugString(NVRUtil.DBG_LEVEL_ERROR, this, string.Format("[ServiceManager::ReceiveHandler] exception : {0}", ex.ToString()));
                                     continue;
                                 }
 
@@ -311,7 +309,7 @@ namespace ServiceManagerApp
                                 }
                                 catch (Exception ex)
                                 {
-                                    NVRUtil.OutputDebugString(2, this, string.Format("[ServiceManager::ReceiveHandler] exception : {0}", ex.ToString()));
+                                    NVRUtil.OutputDebugString(NVRUtil.DBG_LEVEL_ERROR, this, string.Format("[ServiceManager::ReceiveHandler] exception : {0}", ex.ToString()));
                                     continue;
                                 }
 
