@@ -202,21 +202,22 @@ namespace ServiceManagerApp
             IntPtr hSCManager = IntPtr.Zero, hService = IntPtr.Zero;
             try
             {
-                object val = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\" + strServiceName, "Start", 3);
+                object val = Microsoft.Win32.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\services\" + strServiceName, "Start", (int)SERVICE_START_TYPE.SERVICE_DEMAND_START);
 
                 if (val != null)
                 {
                     ServiceStartMode ssm;
-                    // Registry Start 2 maps to Automatic and 3 to Manual. Anything else, including
-                    // 0 and 1, maps to Disabled. If the key exists without a Start value, the
-                    // default 3 gives Manual. If the key is missing, GetValue returns null and
-                    // Disabled is returned.
+                    // Registry Start holds a SERVICE_START_TYPE: auto start maps to Automatic and
+                    // demand start to Manual. Anything else, including boot and system start, maps
+                    // to Disabled. If the key exists without a Start value, the default demand start
+                    // gives Manual. If the key is missing, GetValue returns null and Disabled is
+                    // returned.
                     switch ((int)val)
                     {
-                        case 2:
+                        case (int)SERVICE_START_TYPE.SERVICE_AUTO_START:
                             ssm = ServiceStartMode.Automatic;
                             break;
-                        case 3:
+                        case (int)SERVICE_START_TYPE.SERVICE_DEMAND_START:
                             ssm = ServiceStartMode.Manual;
                             break;
                         default:
@@ -252,12 +253,8 @@ namespace ServiceManagerApp
                 {
                     return false;
                 }
-                IntPtr hServiceTmp = hService;
-                int iServiceType, iStartType;
+                int iStartType;
 
-                // Casting 0xFFFFFFFF to int and back to uint keeps the same bits. The service type
-                // is therefore passed as SERVICE_NO_CHANGE and stays as it is.
-                iServiceType = unchecked((int)SERVICE_NO_CHANGE);
                 switch (svcStartMode)
                 {
                     case ServiceStartMode.Manual:
@@ -273,7 +270,7 @@ namespace ServiceManagerApp
                 // Only the start type changes. Every other field is SERVICE_NO_CHANGE or null,
                 // which ChangeServiceConfig leaves unchanged. Its return value does not affect
                 // what this method returns.
-                ChangeServiceConfig(hServiceTmp, (uint)iServiceType, (uint)iStartType, SERVICE_NO_CHANGE, null, null, IntPtr.Zero, null, null, null, null);
+                ChangeServiceConfig(hService, SERVICE_NO_CHANGE, (uint)iStartType, SERVICE_NO_CHANGE, null, null, IntPtr.Zero, null, null, null, null);
             }
             catch (Exception e)
             {
@@ -383,8 +380,7 @@ namespace ServiceManagerApp
                             // binary path and kills every process with that name.
                             if(ssStatus.dwCurrentState != SERVICE_STATE.SERVICE_STOPPED)
                             {
-                                Exception e = new Exception();
-                                throw e;
+                                throw new Exception();
                             }
                             break;
                     }
@@ -689,8 +685,7 @@ namespace ServiceManagerApp
         {
             SaveNetworkDriveInfo();
 
-            // This literal must match m_strWatchdogServiceName.
-            ServiceController sc = new System.ServiceProcess.ServiceController("Recording Server Watchdog");
+            ServiceController sc = new System.ServiceProcess.ServiceController(m_strWatchdogServiceName);
             int nPass = 0;
 
             do
@@ -779,13 +774,13 @@ namespace ServiceManagerApp
         {
             try
             {
-                const string strServiceManagerName = "ServiceExecutor";
-                IntPtr findHwnd = FindWindow(null, strServiceManagerName);
+                const string strServiceExecutorName = "ServiceExecutor";
+                IntPtr findHwnd = FindWindow(null, strServiceExecutorName);
 
                 if (findHwnd == IntPtr.Zero)  //서버가 켜지지 않았을 때
                 {
                     string strPath = "";
-                    string strServiceManagerPath = null;
+                    string strServiceExecutorPath = null;
 
                     strPath = MSInfoManager.Path;
 
@@ -793,13 +788,13 @@ namespace ServiceManagerApp
                     // backslash. E.g. "C:\RS" and "C:\RS\" both give
                     // "C:\RS\Bin\Service\ServiceExecutor.exe".
                     if (strPath.Substring(strPath.Length - 1) == @"\")
-                        strServiceManagerPath = strPath + @"Bin\Service\ServiceExecutor.exe";
+                        strServiceExecutorPath = strPath + @"Bin\Service\ServiceExecutor.exe";
                     else
-                        strServiceManagerPath = strPath + @"\Bin\Service\ServiceExecutor.exe";
+                        strServiceExecutorPath = strPath + @"\Bin\Service\ServiceExecutor.exe";
 
                     // When no window titled ServiceExecutor exists, the executor is launched with
                     // the command as its argument.
-                    System.Diagnostics.Process.Start(strServiceManagerPath, strCmd);
+                    System.Diagnostics.Process.Start(strServiceExecutorPath, strCmd);
                 }
 
 
