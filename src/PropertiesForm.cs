@@ -272,7 +272,7 @@ namespace ServiceManagerApp
                         this.cbNetworkNIC2.Enabled = false;
                         this.checkNetworkNIC2.Checked = false;
                     }
-                    this.udNetworkSystemPort.Value = (decimal)networkConf.MasterControlPort;
+                    this.udNetworkSystemPort.Value = networkConf.MasterControlPort;
                     this.cbNetworkNIC1.DataSource = null;
                     this.cbNetworkNIC1.DataSource = NICInfoBindSource1;
                     this.cbNetworkNIC1.DisplayMember = "strDisplayName";
@@ -335,14 +335,14 @@ namespace ServiceManagerApp
         {
             try
             {
-                ClientConfigurator normalInfoConf = sender as ClientConfigurator;
-                if (normalInfoConf == null)
+                ClientConfigurator clientConf = sender as ClientConfigurator;
+                if (clientConf == null)
                     return;
 
                 this.Invoke(new MethodInvoker(delegate
                 {
                     if (this.Tab1LblLicensing2.Text == SystemControl.GetText(LangLib.StringID.SSF_ACTIVATION))
-                        Tab1BtnMGUnregister.Enabled = normalInfoConf.IsClearEnable;
+                        Tab1BtnMGUnregister.Enabled = clientConf.IsClearEnable;
                     else
                         Tab1BtnMGUnregister.Enabled = false;
                 }));
@@ -409,8 +409,7 @@ namespace ServiceManagerApp
         {
             get
             {
-                CreateParams CP = base.CreateParams;
-                return CP;
+                return base.CreateParams;
             }
         }
 
@@ -442,7 +441,7 @@ namespace ServiceManagerApp
                     this.Tab1BtnStartService.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_START);
                     this.Tab1BtnStopService.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_STOP);
                     this.Tab1BtnMGUnregister.Text = SystemControl.GetText(LangLib.StringID.SSF_UNREGISTER_MEDIAGATEWAY);
-                    this.Tab3lvProductKey.Columns[1].Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_KEY); ;
+                    this.Tab3lvProductKey.Columns[1].Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_KEY);
 
                     this.Tab4LblModel.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_MODEL) + " :";
                     this.Tab4LblModel2.Text = CommonLib.Control.NVRUtil.GetModelName();
@@ -533,7 +532,7 @@ namespace ServiceManagerApp
                 this.Tab1BtnStartService.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_START);
                 this.Tab1BtnStopService.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_STOP);
                 this.Tab1BtnMGUnregister.Text = SystemControl.GetText(LangLib.StringID.SSF_UNREGISTER_MEDIAGATEWAY);
-                this.Tab3lvProductKey.Columns[1].Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_KEY); ;
+                this.Tab3lvProductKey.Columns[1].Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_KEY);
 
                 this.Tab4LblModel.Text = SystemControl.GetText(LangLib.StringID.SSF_LABEL_MODEL) + " :";
                 this.Tab4LblModel2.Text = CommonLib.Control.NVRUtil.GetModelName();
@@ -859,7 +858,7 @@ namespace ServiceManagerApp
                 NTPConfigurator ntpConfigurator = (NTPConfigurator)m_SysCtrl.myCommunicator.ntpConfigurator.Clone();
                 if (cbNTPSchedule == null || cbNTPSchedule.SelectedItem == null)
                     return;
-                var obj = cbNTPSchedule.SelectedItem as object;
+                var obj = cbNTPSchedule.SelectedItem;
                 if (obj is KeyValuePair<int, string>)
                 {
                     var item = obj as KeyValuePair<int, string>?;
@@ -947,8 +946,8 @@ namespace ServiceManagerApp
         {
             try
             {                
-                PropertiesForm.DeleUpdateServiceStatus delegateGetListKeyProc = new DeleUpdateServiceStatus(UpdateServiceStatus);
-                this.Invoke(delegateGetListKeyProc);                
+                PropertiesForm.DeleUpdateServiceStatus updateServiceStatus = new DeleUpdateServiceStatus(UpdateServiceStatus);
+                this.Invoke(updateServiceStatus);                
             }
             catch { }
             finally
@@ -971,7 +970,7 @@ namespace ServiceManagerApp
                         this.cbNetworkNIC1.SelectedValue = networkConf.IpAddress1;
                         this.cbNetworkNIC2.SelectedValue = networkConf.MacAddress2;
                         this.checkNetworkNIC2.Checked = networkConf.NicUseCount > 1 ? true : false;
-                        this.udNetworkSystemPort.Value = (decimal)networkConf.MasterControlPort;
+                        this.udNetworkSystemPort.Value = networkConf.MasterControlPort;
                         if (networkConf.NicUseCount > 1)
                         {
                             this.cbNetworkNIC2.Enabled = true;
@@ -1062,10 +1061,10 @@ namespace ServiceManagerApp
             char letter;
             string drives = "ABCDEFGHIJKLMNOPQRSTUVWXYZ";
             int cnt = 0;
-            int pom = mask / 2;
-            while (pom != 0)
+            int shifted = mask / 2;
+            while (shifted != 0)
             {
-                pom = pom / 2;
+                shifted = shifted / 2;
                 cnt++;
             }
 
@@ -1264,8 +1263,8 @@ namespace ServiceManagerApp
         public int LoadUpdateSettingFromMSInfo()
         {
             string strCheck = null, strCycleIndex = null;
-            int nCheck = 1;
-            int nCheck2 = 0;
+            int nCheckDay = 1;
+            int nCheckTime = 0;
 
             try
             {
@@ -1304,13 +1303,13 @@ namespace ServiceManagerApp
                 {
                     radioButtonCycle1.Checked = true;
                 }
-                nCheck2 = int.Parse(MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue2"));
-                dateTimeValue.Value = new DateTime(2008, 4, 11, nCheck2 / 10000, (nCheck2 / 100) % 100, nCheck2 % 100);
+                nCheckTime = int.Parse(MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue2"));
+                dateTimeValue.Value = new DateTime(2008, 4, 11, nCheckTime / 10000, (nCheckTime / 100) % 100, nCheckTime % 100);
 
                 if (!strCycleIndex.Contains("1"))
                 {
-                    nCheck = int.Parse(MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue1"));
-                    comboBoxValue.SelectedIndex = nCheck - 1;
+                    nCheckDay = int.Parse(MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue1"));
+                    comboBoxValue.SelectedIndex = nCheckDay - 1;
                 }
             }
             catch
@@ -1407,17 +1406,17 @@ namespace ServiceManagerApp
         }
         static private string GetServerName()
         {
-            string sServerIP = "";
+            string sServerName = "";
 
             if (MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "ServerType") == ClassDefine.SERVER_ADDRESS_TYPE_URL)
             {
-                sServerIP = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "ServerURL").Trim();
+                sServerName = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "ServerURL").Trim();
             }
             else
             {
-                sServerIP = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "ServerIP").Trim();
+                sServerName = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "ServerIP").Trim();
             }
-            return sServerIP;
+            return sServerName;
         }
        
 
@@ -1511,7 +1510,7 @@ namespace ServiceManagerApp
             }
             SR.Close();
 
-            bool fFlag = false;
+            bool fForced = false;
             bool fCache = false;
             int nCacheIndex = 0;
 
@@ -1571,13 +1570,13 @@ namespace ServiceManagerApp
                         {
                             isInstall = true;
                         }
-                        else if (compare(strChangedInstallVersion[0], strChangedTargetVersion[0]))
+                        else if (IsLowerOrEqual(strChangedInstallVersion[0], strChangedTargetVersion[0]))
                         {
                             if (Convert.ToInt32(strChangedInstallVersion[1]) < Convert.ToInt32(strChangedTargetVersion[1]))
                             {
                                 isInstall = true;
                             }
-                            else if (compare(strChangedInstallVersion[1], strChangedTargetVersion[1]))
+                            else if (IsLowerOrEqual(strChangedInstallVersion[1], strChangedTargetVersion[1]))
                             {
                                 if (Convert.ToInt32(strChangedInstallVersion[2]) < Convert.ToInt32(strChangedTargetVersion[2]))
                                 {
@@ -1598,13 +1597,13 @@ namespace ServiceManagerApp
                         }
                         if (isInstall == true)
                         {
-                            fFlag = (szToken[3].ToUpper() == "Y") ? true : false;
+                            fForced = (szToken[3].ToUpper() == "Y") ? true : false;
                             if (szToken[4].ToUpper() == "Y")
                             {
                                 fCache = true;
                                 nCacheIndex = index;
                             }
-                            if (fFlag == true)
+                            if (fForced == true)
                             {
                                 fResult = UpdateRecordingServerProcess(fCache == false, szToken, ref fSkip);
                                 break;
@@ -1719,7 +1718,7 @@ namespace ServiceManagerApp
             }
         }
 
-        private bool compare(string installed, string newInstall)
+        private bool IsLowerOrEqual(string installed, string newInstall)
         {
             if (Convert.ToInt32(installed) <= Convert.ToInt32(newInstall))
                 return true;
@@ -1947,36 +1946,36 @@ namespace ServiceManagerApp
             bool fCheck = false;
             DateTime dtNow = DateTime.Now;
             string sCurrentRun = dtNow.ToString("yyyyMMddHHmm00");
-            string temp = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "LastCheckCycle");
-            string check1 = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue1");
-            string check2 = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue2");
+            string sLastCheck = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "LastCheckCycle");
+            string sCheckDay = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue1");
+            string sCheckTime = MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckValue2");
 
             try
             {
-                if (temp == "")
-                    temp = "20000101000000";
-                if (sCurrentRun.Substring(0, 12).CompareTo(temp.Substring(0, 12)) <= 0)               
+                if (sLastCheck == "")
+                    sLastCheck = "20000101000000";
+                if (sCurrentRun.Substring(0, 12).CompareTo(sLastCheck.Substring(0, 12)) <= 0)               
                     return;
 
                 switch (Convert.ToInt32(MSLib.MSInfo.MSInfoManager.IniReadValue(MSLib.MSInfo.MSInfoManager.UpdateSession, "CheckCycle")))
                 {
                     case 1:                        
-                        if (sCurrentRun.Substring(8, 4).CompareTo(check2.Substring(0, 4)) == 0)
+                        if (sCurrentRun.Substring(8, 4).CompareTo(sCheckTime.Substring(0, 4)) == 0)
                             fCheck = true;
 
                         break;
                     case 2:                        
-                        if (Convert.ToInt32(dtNow.DayOfWeek) == (Convert.ToInt32(check1) - 1))
+                        if (Convert.ToInt32(dtNow.DayOfWeek) == (Convert.ToInt32(sCheckDay) - 1))
                         {   
-                            if (sCurrentRun.Substring(8, 4).CompareTo(check2.Substring(0, 4)) == 0)
+                            if (sCurrentRun.Substring(8, 4).CompareTo(sCheckTime.Substring(0, 4)) == 0)
                                 fCheck = true;
                         }
                         break;
                     case 3:                       
-                        if (dtNow.Day == Convert.ToInt32(check1))
+                        if (dtNow.Day == Convert.ToInt32(sCheckDay))
                         {
                             
-                            if (sCurrentRun.Substring(8, 4).CompareTo(check2.Substring(0, 4)) == 0)
+                            if (sCurrentRun.Substring(8, 4).CompareTo(sCheckTime.Substring(0, 4)) == 0)
                                 fCheck = true;
                         }
                         break;
