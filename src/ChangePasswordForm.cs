@@ -251,10 +251,10 @@ namespace ServiceManagerApp
             if (parent == null)
                 return;
 
-            string combo = this.cbAccountSelect.Text;
+            string account = this.cbAccountSelect.Text;
             string encryptedPwd = "";
             // Any selection other than "user" is treated as the admin account.
-            if (combo.Equals("user"))
+            if (account.Equals("user"))
                 encryptedPwd = parent.OriginalUserPassword;
             else
                 encryptedPwd = parent.OriginalAdminPassword;
@@ -289,13 +289,13 @@ namespace ServiceManagerApp
                 return;
             }
 
-            if (combo.Equals("user"))
+            if (account.Equals("user"))
                 parent.UserPassword = MSLib.Utility.Encrypt.EncryptString(textNewPwd.Text);
             else
                 parent.AdminPassword = MSLib.Utility.Encrypt.EncryptString(textNewPwd.Text);
 
             // targetAccount tells the parent which password was changed.
-            parent.targetAccount = combo;
+            parent.targetAccount = account;
             this.Close();
         }
 

@@ -228,7 +228,7 @@ namespace ServiceManagerApp
             if (iLen < minimumLength)
                 return false;
 
-            for (int fragmentLength = iLen/2; fragmentLength >= minimumLength; minimumLength++ )
+            for (int maximumLength = iLen/2; maximumLength >= minimumLength; minimumLength++ )
             {
                 for (int i = 0; i <= iLen - minimumLength; i++)
                 {
