@@ -151,13 +151,13 @@ namespace ServiceManagerApp {
 
 			try {
 
-				HttpWebRequest RequestStream = (HttpWebRequest)WebRequest.Create( m_szHTTP_ROOT + m_szHTTP_PATH + szDownloadName );
-				RequestStream.Timeout = m_nTimeout;
+				HttpWebRequest Request = (HttpWebRequest)WebRequest.Create( m_szHTTP_ROOT + m_szHTTP_PATH + szDownloadName );
+				Request.Timeout = m_nTimeout;
 
-				HttpWebResponse Response = (HttpWebResponse)RequestStream.GetResponse();
+				HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
 				s = Response.GetResponseStream();
 
-				String sFileName = Path.GetFileName( RequestStream.RequestUri.AbsolutePath );
+				String sFileName = Path.GetFileName( Request.RequestUri.AbsolutePath );
 				if( sFileName.Length == 0 ) {
 
 					sr = new StreamReader( s );
@@ -218,10 +218,10 @@ namespace ServiceManagerApp {
 		/// <param name="szDownloadName">다운로드할 파일명</param>
 		/// <param name="szFileName">다운로드 할 경로와 파일이름</param>
 		/// <returns></returns>
-		public bool Download( string szDownloadName, string szFileName, string szOldVersion, string szNewVersion, bool fResumDownload, bool fRelease, string szReleaseNote ) {
+		public bool Download( string szDownloadName, string szFileName, string szOldVersion, string szNewVersion, bool fResumeDownload, bool fRelease, string szReleaseNote ) {
 
 			long nDownloadFileSize = GetFileSize( szDownloadName );
-			DownloadForm frmDownload = new DownloadForm( m_szHTTP_PATH, szOldVersion, szNewVersion, m_szHTTP_ROOT + m_szHTTP_PATH, szDownloadName, szFileName, nDownloadFileSize, fResumDownload, fRelease, szReleaseNote );
+			DownloadForm frmDownload = new DownloadForm( m_szHTTP_PATH, szOldVersion, szNewVersion, m_szHTTP_ROOT + m_szHTTP_PATH, szDownloadName, szFileName, nDownloadFileSize, fResumeDownload, fRelease, szReleaseNote );
 			DialogResult Result = frmDownload.ShowDialog();
 			frmDownload.Dispose();
 			if( DialogResult.OK == Result ) {
@@ -245,11 +245,11 @@ namespace ServiceManagerApp {
 
 			try {
 
-				HttpWebRequest RequestStream = (HttpWebRequest)WebRequest.Create( m_szHTTP_ROOT + m_szHTTP_PATH + szFilename );
-				RequestStream.Timeout = m_nTimeout;
-				RequestStream.Method = "GET";
+				HttpWebRequest Request = (HttpWebRequest)WebRequest.Create( m_szHTTP_ROOT + m_szHTTP_PATH + szFilename );
+				Request.Timeout = m_nTimeout;
+				Request.Method = "GET";
 
-				HttpWebResponse Response = (HttpWebResponse)RequestStream.GetResponse();
+				HttpWebResponse Response = (HttpWebResponse)Request.GetResponse();
 				s = Response.GetResponseStream();
 
 				nResult = Response.ContentLength;

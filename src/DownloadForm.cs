@@ -23,16 +23,16 @@ namespace ServiceManagerApp
         private bool m_fQuit;
         private bool m_bDownloadComplete;
         private bool m_fFileDownload;
-        private bool m_fLinkDownload;
+        private bool m_fResumeDownload;
 
         public DownloadForm(string szProgram, string szOldVersion, string szNewVersion, string szPath, string szDownloadName, string szFileName,
-            long lFileSize, bool fResumDownload, bool fReleaseNote, string szReleaseNote)
+            long lFileSize, bool fResumeDownload, bool fReleaseNote, string szReleaseNote)
         {
             InitializeComponent();
 
             try
             {
-                if (!fResumDownload)
+                if (!fResumeDownload)
                 {
                     if (File.Exists(szFileName)) File.Delete(szFileName);
                 }
@@ -42,7 +42,7 @@ namespace ServiceManagerApp
                 Debug.WriteLine("Updater Error : " + ex.Message);
             }
 
-            m_fLinkDownload = fResumDownload;
+            m_fResumeDownload = fResumeDownload;
             m_szDownloadPath = szPath;
             m_szDownloadName = szDownloadName;
             m_szFileName = szFileName;
@@ -87,7 +87,7 @@ namespace ServiceManagerApp
         private void DownloadProgram()
         {
             Stream responseStream = null;
-            FileStream sw         = null;
+            FileStream fileStream = null;
             StreamReader sr = null;
 
             try
@@ -98,11 +98,11 @@ namespace ServiceManagerApp
                 HttpWebRequest httpReq = (HttpWebRequest)WebRequest.Create(m_szDownloadPath + m_szDownloadName);
                 string szRequestFileName = Path.GetFileName(httpReq.RequestUri.AbsolutePath);
                 
-                if (m_fLinkDownload && File.Exists(m_szFileName))
+                if (m_fResumeDownload && File.Exists(m_szFileName))
                 {
-                    sw = File.Open(m_szFileName, FileMode.Append);
+                    fileStream = File.Open(m_szFileName, FileMode.Append);
 
-                    if (sw.Length >= m_lFileSize)
+                    if (fileStream.Length >= m_lFileSize)
                     {
                         // 파일이 이미 존재하고 기존에 다운로드되었던 파일과 가은 경우 파일 다운로드 성공으로 간주
                         m_fFileDownload = true;
@@ -110,17 +110,17 @@ namespace ServiceManagerApp
                     }
                     else
                     {
-                        if (sw.CanSeek)
+                        if (fileStream.CanSeek)
                         {
-                            lStartSize = sw.Length;
-                            sw.Seek(0, SeekOrigin.End);
+                            lStartSize = fileStream.Length;
+                            fileStream.Seek(0, SeekOrigin.End);
                             httpReq.AddRange(lStartSize);
                         }
                     }
                 }
                 else
                 {
-                    sw = File.Create(m_szFileName);
+                    fileStream = File.Create(m_szFileName);
                 }
 
                 httpReq.Timeout     = 20000;
@@ -130,8 +130,8 @@ namespace ServiceManagerApp
                 if (lStartSize > 0 && httpResp.StatusCode != HttpStatusCode.PartialContent)
                 {
                     // The server ignored the range and sends the whole file: it is written anew.
-                    sw.Close();
-                    sw = File.Create(m_szFileName);
+                    fileStream.Close();
+                    fileStream = File.Create(m_szFileName);
                     lStartSize = 0;
                 }
 
@@ -152,7 +152,7 @@ namespace ServiceManagerApp
                         lReadCount = responseStream.Read(bytebuffer, 0, bytebuffer.Length);
                         if (lReadCount == 0) break;
 
-                        sw.Write(bytebuffer, 0, Convert.ToInt32(lReadCount));
+                        fileStream.Write(bytebuffer, 0, Convert.ToInt32(lReadCount));
                         lReadSize += lReadCount;
 
                         ViewDownloadProcess(lStartSize, lReadSize);
@@ -174,7 +174,7 @@ namespace ServiceManagerApp
             {
                 if (sr != null) sr.Close();
                 else if (responseStream != null) responseStream.Close();
-                if(sw != null) sw.Close();
+                if(fileStream != null) fileStream.Close();
             }
         }
 
@@ -215,7 +215,7 @@ namespace ServiceManagerApp
                 lblRemTime.Text = tsRemainTime.ToString().Substring(0, 8);
                 lblSpeed.Text = String.Format("{0:N} KB/s", Convert.ToInt32((lReadSize / 1024) / tsPassTime.TotalSeconds)).Replace(".00", "");
                 probarDownload.Value = 0 < m_lFileSize ? (int)((lStartSize + lReadSize) * 1000 / m_lFileSize) : 0;
-                lblPercent.Text = Convert.ToInt32(probarDownload.Value / 10).ToString() + " %";
+                lblPercent.Text = (probarDownload.Value / 10).ToString() + " %";
             }
         }
 
