@@ -1357,20 +1357,7 @@ namespace ServiceManagerApp
         
         private void btnUpdateCheck_Click(object sender, EventArgs e)
         {
-
-            if (m_bUpgrading || (m_thHTTPServer != null && m_thHTTPServer.IsAlive))
-                return;
-
-            if (GetServerIP() != "")
-            {         
-                m_thHTTPServer = new Thread(new ThreadStart(HTTPServerCheck));
-                m_thHTTPServer.Start();
-                                
-            }
-            else
-            {
-                MessageBox.Show(ClassDefine.GetMessage(78));
-            }
+            CheckUpdateInformation();
         }
         private void CheckUpdateInformation()
         {
